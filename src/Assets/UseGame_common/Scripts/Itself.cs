@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Itself : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		DontDestroyOnLoad (this);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class ButtonAnimationSys {
+
+	// 动画的间隔时间
+	private float animationDistance = 0.1f;
+
+	// 类的实例化
+	private static ButtonAnimationSys ba = new ButtonAnimationSys();
+	
+	/**
+	 * 类的初始化
+	 * 
+	 * @return ButtonAnimationSys 返回类的引用
+	 */
+	public static ButtonAnimationSys getInstance() {
+	    return ba;
+	}
+
+
+	public float AnimationDistance {
+		get{ return animationDistance; }
+	}
+	
+	/**
+	 * 获取延迟时间
+	 * 
+	 * @param float 开始延时的时间
+	 * 			 float 控制延迟动画的个数
+	 * 
+	 * @return float 返回每个控件开始延迟的时间
+	 */
+	public float getTime(float initTime = 0, float currentNum = 0) {
+		return initTime  + (currentNum - 1) * AnimationDistance;
+
+	}
+}
