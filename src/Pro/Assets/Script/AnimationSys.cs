@@ -1,4 +1,5 @@
 using UnityEngine;
+using DG.Tweening;
 
 public class ButtonAnimationSys {
 
@@ -33,5 +34,24 @@ public class ButtonAnimationSys {
 	public float getTime(float initTime = 0, float currentNum = 0) {
 		return initTime  + (currentNum - 1) * AnimationDistance;
 
+	}
+}
+
+//弹出面板：从上方滑入，打开后发送panelAnimationOver；收到destroy时滑出并销毁
+public class PanelAnimationSys : MonoBehaviour {
+	private float time = 0.3f;
+
+	void Start () {
+		float y = transform.localPosition.y;
+		transform.localPosition += new Vector3(0, 9.6f, 0);
+		transform.DOLocalMoveY(y, time).OnComplete(delegate{
+			SendMessage("panelAnimationOver");
+		});
+	}
+
+	void destroy () {
+		transform.DOLocalMoveY(9.6f, time).OnComplete(delegate{
+			Destroy(gameObject);
+		});
 	}
 }

@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Builds the objects that a scene would hold (scenes are not written) and drives the engine stand-in's frames.
+static class Scene {
+	static GameObject audio;
+	public static string folder = Path.Combine(Path.GetTempPath(), "program-tests");
+
+	// A new scene: the last test's objects go, the persistent objects (made once, as the first scene does) stay.
+	public static void fresh() {
+		if (audio == null) {
+			persistent();
+		}
+		Application.LoadLevel("test");
+		Engine.Frame();
+		LockScreen.getInstance().unlockAll();
+		AndroidApp.calls.Clear();
+		sound().played.Clear();
+		UserData.getInstance().EffectSound = 1;
+		Directory.CreateDirectory(folder);
+		Environment.SetEnvironmentVariable("PROGRAM_RESOURCES", folder);
+		Environment.SetEnvironmentVariable("PROGRAM_SAVE_DIR", folder);
+	}
+
+	static void persistent() {
+		GameObject itself = new GameObject("Itself");
+		itself.AddComponent<Itself>();
+		GameObject locker = obj("locker", itself, 0, 0, -5);
+		locker.tag = "locker";
+		locker.AddComponent<BoxCollider>().size = new Vector3(6.4f, 9.6f, 0.1f);
+		GameObject mask = new GameObject("ItselfMask");
+		mask.AddComponent<ItselfMask>();
+		obj("masker", mask).tag = "masker";
+		new GameObject("ItselfKeyMonitor").AddComponent<ItselfKeyMonitor>();
+		new GameObject("PreLoad").AddComponent<PreLoad>();
+		audio = new GameObject("ItselfAudio");
+		audio.AddComponent<ItselfAudio>();
+		audio.AddComponent<AudioSource>();
+		Engine.Frame();
+	}
+
+	public static AudioSource sound() {
+		return audio.GetComponent<AudioSource>();
+	}
+
+	public static string[] played() {
+		return sound().played.Select(c => c.name).ToArray();
+	}
+
+	public static bool called(params string[] call) {
+		return AndroidApp.calls.Any(c => c.SequenceEqual(call));
+	}
+
+	public static GameObject obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0) {
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent == null ? null : parent.transform;
+		go.transform.localPosition = new Vector3(x, y, z);
+		go.AddComponent<tk2dSprite>();
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<tk2dButton>();
+		go.AddComponent<tk2dTextMesh>();
+		return go;
+	}
+
+	// T on a new object with a BoxCollider; every public GameObject field that wire leaves empty gets an object of that name
+	// (with children p, p2, p3, ge and num), every empty GameObject[] eight of them; OnEnable runs once all is wired.
+	public static T build<T>(string name, GameObject parent = null, Action<T> wire = null, bool prefab = false) where T : MonoBehaviour, new() {
+		GameObject go = obj(name, parent);
+		if (prefab) {
+			Engine.Prefab(go);
+		}
+		go.SetActive(false);
+		T t = go.AddComponent<T>();
+		go.AddComponent<BoxCollider>();
+		if (wire != null) {
+			wire(t);
+		}
+		foreach (FieldInfo f in typeof(T).GetFields()) {
+			if (f.FieldType == typeof(GameObject) && f.GetValue(t) == null) {
+				f.SetValue(t, full(f.Name, go));
+			} else if (f.FieldType == typeof(GameObject[]) && f.GetValue(t) == null) {
+				f.SetValue(t, Enumerable.Range(1, 8).Select(i => full(f.Name + i, go)).ToArray());
+			}
+		}
+		go.SetActive(true);
+		return t;
+	}
+
+	// A pop-up panel's prefab, as the scenes' panels carry PanelAnimationSys.
+	public static GameObject panel<T>(string name, Action<T> wire = null) where T : MonoBehaviour, new() {
+		GameObject go = build<T>(name, null, wire, true).gameObject;
+		go.AddComponent<PanelAnimationSys>();
+		return go;
+	}
+
+	static GameObject full(string name, GameObject parent) {
+		GameObject go = obj(name, parent);
+		foreach (string c in new[] { "p", "p2", "p3", "ge", "num" }) {
+			obj(c, go);
+		}
+		return go;
+	}
+
+	public static void frames(int n) {
+		for (int i = 0; i < n; i++) {
+			Engine.Frame();
+		}
+	}
+
+	// Wires the button to its target's method, as the scenes do, and presses it.
+	public static void press(GameObject button, GameObject target = null, string message = "") {
+		tk2dButton b = button.GetComponent<tk2dButton>();
+		b.targetObject = target;
+		b.messageName = message;
+		b.Press();
+	}
+
+	public static void mouse(Vector2 world) {
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		Engine.MoveMouse(p.x, p.y);
+	}
+
+	// Mouse down at the first point, moves through the rest over frames, up at the end.
+	public static void stroke(params Vector2[] points) {
+		for (int i = 0; i < points.Length; i++) {
+			mouse(points[i]);
+			if (i == 0) {
+				Engine.Press(KeyCode.Mouse0);
+			}
+			Engine.Frame();
+		}
+		Engine.Release(KeyCode.Mouse0);
+		Engine.Frame();
+	}
+
+	public static void key(KeyCode key) {
+		Engine.Press(key);
+		Engine.Frame();
+		Engine.Release(key);
+		Engine.Frame();
+	}
+
+	// The drawing canvas as drawGame holds it: panel_ban's PanelDraw with corners p1..p4 around a 512x384 canvas at
+	// 100 pixels a unit, and Painter's bg sprite over a blank texture; calc runs as PanelTopDraw runs it.
+	public static Painter canvas() {
+		PanelDraw draw = build<PanelDraw>("panel_ban", null, d => {
+			d.p1 = obj("p1", d.gameObject, -2.56f, 1.92f);
+			d.p2 = obj("p2", d.gameObject, 2.56f, 1.92f);
+			d.p3 = obj("p3", d.gameObject, -2.56f, -1.92f);
+			d.p4 = obj("p4", d.gameObject, 2.56f, -1.92f);
+		});
+		draw.paint = build<Painter>("paint", null, p => {
+			p.p1 = draw.p1;
+			p.p3 = draw.p3;
+			p.p4 = draw.p4;
+			p.bg = obj("bg", p.gameObject);
+			p.bg.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(512, 384), new Rect(0, 0, 512, 384), new Vector2(0.5f, 0.5f));
+		}).gameObject;
+		return draw.paint.GetComponent<Painter>();
+	}
+
+	// The canvas pixel under a world point.
+	public static Color pixel(Painter painter, float x, float y) {
+		return painter.baseTX.GetPixel((int)((x + 2.56f) * 100), (int)((y + 1.92f) * 100));
+	}
+}
