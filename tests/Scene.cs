@@ -149,20 +149,47 @@ static class Scene {
 	// The drawing canvas as drawGame holds it: panel_ban's PanelDraw with corners p1..p4 around a 512x384 canvas at
 	// 100 pixels a unit, and Painter's bg sprite over a blank texture; calc runs as PanelTopDraw runs it.
 	public static Painter canvas() {
-		PanelDraw draw = build<PanelDraw>("panel_ban", null, d => {
+		Painter painter = null;
+		build<PanelDraw>("panel_ban", null, d => {
 			d.p1 = obj("p1", d.gameObject, -2.56f, 1.92f);
 			d.p2 = obj("p2", d.gameObject, 2.56f, 1.92f);
 			d.p3 = obj("p3", d.gameObject, -2.56f, -1.92f);
 			d.p4 = obj("p4", d.gameObject, 2.56f, -1.92f);
+			painter = build<Painter>("paint", null, p => {
+				p.p1 = d.p1;
+				p.p3 = d.p3;
+				p.p4 = d.p4;
+				p.bg = obj("bg", p.gameObject);
+				p.bg.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(512, 384), new Rect(0, 0, 512, 384), new Vector2(0.5f, 0.5f));
+			});
+			d.paint = painter.gameObject;
 		});
-		draw.paint = build<Painter>("paint", null, p => {
-			p.p1 = draw.p1;
-			p.p3 = draw.p3;
-			p.p4 = draw.p4;
-			p.bg = obj("bg", p.gameObject);
-			p.bg.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(512, 384), new Rect(0, 0, 512, 384), new Vector2(0.5f, 0.5f));
-		}).gameObject;
-		return draw.paint.GetComponent<Painter>();
+		return painter;
+	}
+
+	// drawGame: the canvas, and panel_top with its pop-up panels' prefabs and the corner p2 that saving reads.
+	public static PanelTopDraw drawGame() {
+		canvas();
+		GameObject pen = panel<PanelDrawPen>("panel_drawPen", p => {
+			p.slider = obj("slider", p.gameObject, 0, -2.25f, -1);
+			p.slider.AddComponent<BoxCollider>();
+		});
+		GameObject pic = panel<PanelDrawPic>("panel_pic");
+		foreach (GameObject b in pic.GetComponent<PanelDrawPic>().button) {
+			b.transform.FindChild("p").GetComponent<tk2dSprite>().SetSprite("stamp_" + b.name.Substring(6));
+		}
+		GameObject bg = panel<PanelDrawBG>("panel_bg");
+		GameObject share = panel<PanelShare>("panel_share");
+		PanelTopDraw top = build<PanelTopDraw>("panel_top", null, t => {
+			t.panel_drawPen = pen;
+			t.panel_pic = pic;
+			t.panel_bg = bg;
+			t.panel_share = share;
+			t.panel_ban = GameObject.Find("panel_ban");
+		});
+		obj("p2", top.gameObject, 2.56f, 1.92f);
+		Engine.Frame();
+		return top;
 	}
 
 	// The canvas pixel under a world point.
