@@ -192,6 +192,65 @@ static class Scene {
 		return top;
 	}
 
+	// A 512x384 mask, opaque inside the rectangle.
+	public static Texture2D mask(int x, int y, int w, int h) {
+		Texture2D t = new Texture2D(512, 384);
+		t.SetPixels(x, y, w, h, Enumerable.Repeat(Color.white, w * h).ToArray());
+		return t;
+	}
+
+	// colorGame: PanelBan on "base" with corners around the 512x384 picture, its masks written as <book>/<id>/<n> into the
+	// Resources setting's folder; PanelTop with the pen and share panels' prefabs; the palettes PanelDown and PanelDownPic.
+	public static PanelTop colorGame(string book, int id, params Texture2D[] masks) {
+		string dir = Path.Combine(folder, book, id.ToString());
+		if (Directory.Exists(dir)) {
+			Directory.Delete(dir, true);
+		}
+		Directory.CreateDirectory(dir);
+		for (int i = 0; i < masks.Length; i++) {
+			File.WriteAllBytes(Path.Combine(dir, (i + 1) + ".png"), masks[i].EncodeToPNG());
+		}
+		Exchange.name = book;
+		Exchange.id = id;
+		GameObject piece = Engine.Prefab(new GameObject("piece"));
+		piece.AddComponent<SpriteRenderer>();
+		new GameObject("mask").transform.parent = piece.transform;
+		piece.transform.GetChild(0).gameObject.AddComponent<SpriteRenderer>();
+		PanelBan ban = build<PanelBan>("base", null, b => {
+			b.p1 = obj("p1", b.gameObject, -2.56f, 1.92f);
+			b.p2 = obj("p2", b.gameObject, 2.56f, 1.92f);
+			b.p3 = obj("p3", b.gameObject, -2.56f, -1.92f);
+			b.p4 = obj("p4", b.gameObject, 2.56f, -1.92f);
+			b.pieceInstantiate = piece;
+			b.starInstantiate = Engine.Prefab(obj("star"));
+			b.picInstantiate = Engine.Prefab(obj("stamp"));
+			b.piece = new GameObject[30];
+			b.car = new tk2dSpriteCollectionData();
+			b.currentColor = Color.blue;
+			b.currentPt = colorPenTye.Crayon;
+			b.t = new Texture2D(8, 8);
+		});
+		PanelTop top = build<PanelTop>("panel_top", null, t => {
+			t.panel_pen = panel<PanelPen>("panel_pen");
+			t.panel_share = panel<PanelShare>("panel_share");
+			t.panel_ban = ban.gameObject;
+			t.panel_downColor = build<PanelDown>("panel_downColor", null, d => d.panel_top = t.gameObject).gameObject;
+			t.panel_downPic = build<PanelDownPic>("panel_downPic", null, d => d.panel_top = t.gameObject).gameObject;
+		});
+		Engine.Frame();
+		return top;
+	}
+
+	// The world point over a picture's or canvas's pixel.
+	public static Vector2 at(int x, int y) {
+		return new Vector2(x / 100f - 2.56f, y / 100f - 1.92f);
+	}
+
+	public static void tap(Vector2 world) {
+		mouse(world);
+		key(KeyCode.Mouse0);
+	}
+
 	// The canvas pixel under a world point.
 	public static Color pixel(Painter painter, float x, float y) {
 		return painter.baseTX.GetPixel((int)((x + 2.56f) * 100), (int)((y + 1.92f) * 100));

@@ -26,21 +26,32 @@ static public class Messenger {
 	}
 
 	static public void Broadcast<T>(string eventType, T arg1) {
-		Delegate d;
-		eventTable.TryGetValue(eventType, out d);
-		Callback<T> callback = d as Callback<T>;
+		Callback<T> callback = getListeners(eventType) as Callback<T>;
 		if (callback != null) {
 			callback(arg1);
 		}
 	}
 
 	static public void Broadcast<T, U, V>(string eventType, T arg1, U arg2, V arg3) {
-		Delegate d;
-		eventTable.TryGetValue(eventType, out d);
-		Callback<T, U, V> callback = d as Callback<T, U, V>;
+		Callback<T, U, V> callback = getListeners(eventType) as Callback<T, U, V>;
 		if (callback != null) {
 			callback(arg1, arg2, arg3);
 		}
+	}
+
+	//去掉已销毁物体的监听（换场景后留下的）
+	static private Delegate getListeners(string eventType) {
+		Delegate d;
+		eventTable.TryGetValue(eventType, out d);
+		if (d != null) {
+			foreach (Delegate handler in d.GetInvocationList()) {
+				if (handler.Target is UnityEngine.Object && (UnityEngine.Object)handler.Target == null) {
+					d = Delegate.Remove(d, handler);
+				}
+			}
+			eventTable[eventType] = d;
+		}
+		return d;
 	}
 
 	static private void addListener(string eventType, Delegate handler) {
