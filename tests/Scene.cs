@@ -26,6 +26,7 @@ static class Scene {
 		Directory.CreateDirectory(folder);
 		Environment.SetEnvironmentVariable("PROGRAM_RESOURCES", folder);
 		Environment.SetEnvironmentVariable("PROGRAM_SAVE_DIR", folder);
+		Environment.SetEnvironmentVariable("PROGRAM_QQ", null);
 	}
 
 	static void persistent() {
