@@ -90,9 +90,7 @@ namespace UnityEngine {
 		None = 0,
 		Escape = 27,
 		A = 97,
-		Mouse0 = 323,
-		Mouse1 = 324,
-		Mouse2 = 325
+		Mouse0 = 323
 	}
 
 	public static class Input {

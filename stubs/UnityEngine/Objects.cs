@@ -153,9 +153,6 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy {
 			get { return active && !destroyed && (transform.parent != null ? transform.parent.gameObject.activeInHierarchy : !prefab); }
@@ -347,7 +344,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform Find(string name) { return children.Find(c => c.name == name); }
 		public Transform FindChild(string name) { return Find(name); }
@@ -441,7 +437,7 @@ namespace UnityEngine {
 				Vector3 s = go.transform.lossyScale, c = go.transform.position + Vector3.Scale(b.center, s), e = Vector3.Scale(b.size, s) * 0.5f;
 				float d = c.z - Mathf.Abs(e.z) - ray.origin.z;
 				if (Mathf.Abs(ray.origin.x - c.x) <= Mathf.Abs(e.x) && Mathf.Abs(ray.origin.y - c.y) <= Mathf.Abs(e.y) && d >= 0 && d < hitInfo.distance) {
-					hitInfo = new RaycastHit { collider = b, distance = d, point = ray.origin + ray.direction * d };
+					hitInfo = new RaycastHit { collider = b, distance = d };
 				}
 			}
 			return hitInfo.collider != null;
