@@ -1,6 +1,6 @@
 // Stand-in for 2D Toolkit (tk2d): sprites keep their colour, sprite name and collection; text meshes keep their text.
 // A tk2dButton's Press() is the stand-in's own: it raises ButtonPressedEvent and sends its message name to its target,
-// as a tap on the button does.
+// as a tap on the button does, unless another object's enabled collider lies in front of the button at its point.
 using UnityEngine;
 
 public class tk2dSpriteDefinition {
@@ -42,6 +42,11 @@ public class tk2dButton : MonoBehaviour {
 
 	public void Press() {
 		if (!enabled || !gameObject.activeInHierarchy) {
+			return;
+		}
+		Vector3 p = transform.position, eye = Camera.main.transform.position;
+		RaycastHit hit;
+		if (Physics.Raycast(new Ray(new Vector3(p.x, p.y, eye.z), Vector3.forward), out hit) && hit.collider.gameObject != gameObject && hit.distance < p.z - eye.z) {
 			return;
 		}
 		if (ButtonPressedEvent != null) {

@@ -20,6 +20,7 @@ public class HomeTests {
 		PanelBooks books = Scene.build<PanelBooks>("panel_books", null, b => {
 			b.iner = Scene.build<PanelIner>("iner", null, i => {
 				i.car = new tk2dSpriteCollectionData();
+				i.gameObject.AddComponent<BoxCollider>();
 				i.panel_books = b.gameObject;
 			}).gameObject;
 			b.iner.SetActive(false);
@@ -140,6 +141,20 @@ public class HomeTests {
 		LockScreen.getInstance().unlockAll();
 		Scene.key(KeyCode.Escape);
 		Assert.Equal(2, AndroidApp.calls.Count(c => c[0] == "UTAshowExitAD"));
+	}
+
+	[Fact]
+	public void buttonPressDoesNothingWhileTheScreenIsLockedAndActsOnceUnlocked() {
+		HomeControl home = Scene.build<HomeControl>("home");
+		Engine.Frame();
+		LockScreen.getInstance().lockAll();
+		Scene.press(home.buttonColor, home.gameObject, "onColor");
+		Engine.Frame();
+		Assert.Equal("test", Application.loadedLevelName);
+		LockScreen.getInstance().unlockAll();
+		Scene.press(home.buttonColor, home.gameObject, "onColor");
+		Engine.Frame();
+		Assert.Equal("selectColor", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -69,8 +69,8 @@ static class Scene {
 		return go;
 	}
 
-	// T on a new object with a BoxCollider; every public GameObject field that wire leaves empty gets an object of that name
-	// (with children p, p2, p3, ge and num), every empty GameObject[] eight of them; OnEnable runs once all is wired.
+	// T on a new object; every public GameObject field that wire leaves empty gets an object of that name
+	// in front of it (with children p, p2, p3, ge and num), every empty GameObject[] eight of them; OnEnable runs once all is wired.
 	public static T build<T>(string name, GameObject parent = null, Action<T> wire = null, bool prefab = false) where T : MonoBehaviour, new() {
 		GameObject go = obj(name, parent);
 		if (prefab) {
@@ -78,7 +78,6 @@ static class Scene {
 		}
 		go.SetActive(false);
 		T t = go.AddComponent<T>();
-		go.AddComponent<BoxCollider>();
 		if (wire != null) {
 			wire(t);
 		}
@@ -93,15 +92,16 @@ static class Scene {
 		return t;
 	}
 
-	// A pop-up panel's prefab, as the scenes' panels carry PanelAnimationSys.
+	// A pop-up panel's prefab with the collider that it sizes to the screen, as the scenes' panels carry PanelAnimationSys.
 	public static GameObject panel<T>(string name, Action<T> wire = null) where T : MonoBehaviour, new() {
 		GameObject go = build<T>(name, null, wire, true).gameObject;
+		go.AddComponent<BoxCollider>();
 		go.AddComponent<PanelAnimationSys>();
 		return go;
 	}
 
 	static GameObject full(string name, GameObject parent) {
-		GameObject go = obj(name, parent);
+		GameObject go = obj(name, parent, 0, 0, -1);
 		foreach (string c in new[] { "p", "p2", "p3", "ge", "num" }) {
 			obj(c, go);
 		}

@@ -88,7 +88,7 @@ public class ShareTests {
 			PanelTop top = Scene.colorGame("cars", 1, Scene.mask(0, 0, 10, 10));
 			Scene.press(top.buttonShare, top.gameObject, "onShare");
 			Scene.frames(12);
-			Scene.press(Scene.obj("button"), ShareTests.share().gameObject, share.Item1);
+			Scene.press(Scene.obj("button", ShareTests.share().gameObject, 0, 0, -1), ShareTests.share().gameObject, share.Item1);
 			Scene.frames(8);
 			Assert.True(Scene.called("UTAclickButton", "clickColorShareButton", share.Item3));
 			Assert.Equal(share.Item2 != "0", AndroidApp.calls.Last()[0] == "UTAopenSharePoint");
