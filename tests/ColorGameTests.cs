@@ -62,6 +62,21 @@ public class ColorGameTests {
 	}
 
 	[Fact]
+	public void tapOnTheTopRowOrRightColumnOfAScaledPictureFillsThePieceUnderIt() {
+		Scene.fresh();
+		try {
+			Screen.SetResolution(768, 1024, true);
+			ban = Scene.colorGame("dogs", 2, Scene.mask(0, 383, 512, 1), Scene.mask(511, 0, 1, 383)).panel_ban.GetComponent<PanelBan>();
+			Scene.tap(new Vector2(0, ban.r.y + ban.r.height - 0.001f));
+			Assert.Equal(Color.blue, material(ban.piece[0]).GetColor("_Color"));
+			Scene.tap(new Vector2(ban.r.x + ban.r.width - 0.001f, 0));
+			Assert.Equal(Color.blue, material(ban.piece[1]).GetColor("_Color"));
+		} finally {
+			Screen.SetResolution(640, 960, true);
+		}
+	}
+
+	[Fact]
 	public void paletteColourAndPensColourTheFillAndThePaletteOpensAndClosesWithPauseLockAndBackKey() {
 		PanelDown down = top.panel_downColor.GetComponent<PanelDown>();
 		Scene.press(down.colorButton, down.gameObject, "onShowColor");

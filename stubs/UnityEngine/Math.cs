@@ -100,6 +100,7 @@ namespace UnityEngine {
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static float Clamp01(float value) { return Clamp(value, 0, 1); }
 		public static float Clamp(float value, float min, float max) {
 			if (value < min) {

@@ -67,8 +67,8 @@ public class PanelBan : MonoBehaviour
                     {
                         Vector2 xy = touchPoint - new Vector2(r.x, r.y);
                         xy *= 100;
-                        long a = Mathf.RoundToInt(xy.y / scale.y);
-                        long b = Mathf.RoundToInt(xy.x / scale.x);
+                        long a = Mathf.FloorToInt(xy.y / scale.y);
+                        long b = Mathf.FloorToInt(xy.x / scale.x);
                         foreach (Color[] cl in arrayColor.Keys)
                         {
                             if (!cl[a * 512 + b].a.Equals(0))
