@@ -237,7 +237,7 @@ public class Drawing {
                     cols[y * width + x] = col;
                     cols[y * width + x].a = 0.2f;
                 }
-                else if (sqrMag > rad * 9f / 10 && sqrMag <= rad / 10 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 1 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 2 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 3 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 4 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 5 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 6 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 7)
+                else if (sqrMag > rad * 9f / 10 && sqrMag <= rad && Painter.all[x + (int)offset.x, y + (int)offset.y] != 1 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 2 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 3 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 4 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 5 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 6 && Painter.all[x + (int)offset.x, y + (int)offset.y] != 7)
                 {
                     Painter.all[x + (int)offset.x, y + (int)offset.y] = 7;
                     cols[y * width + x] = col;
@@ -506,11 +506,11 @@ public class Drawing {
         }
 
 
-        if (x1 + x >= tex.width)
+        if (x1 + x > tex.width)
         {
             return tex;
         }
-        if (y1 + y >= tex.height)
+        if (y1 + y > tex.height)
         {
             return tex;
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -169,6 +170,12 @@ public class ColorGameTests {
 		Assert.Equal(Color.white, material(ban.piece[1]).GetColor("_Color"));
 		Assert.Equal(Color.white, material(ban.bg).GetColor("_Color"));
 		Assert.Null(material(ban.bg).GetTexture("_MainTex"));
+		Scene.fresh();
+		top = Scene.colorGame("kids", 3, Enumerable.Range(0, 30).Select(i => Scene.mask(i * 17, 0, 17, 384)).ToArray());
+		ban = top.panel_ban.GetComponent<PanelBan>();
+		Scene.tap(Scene.at(29 * 17, 100));
+		Scene.press(top.buttonEaser, top.gameObject, "onEaser");
+		Assert.Equal(Color.white, material(ban.piece[29]).GetColor("_Color"));
 	}
 
 	[Fact]

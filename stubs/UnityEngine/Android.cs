@@ -7,7 +7,10 @@ using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine {
-	public class AndroidJavaObject {
+	public class AndroidJavaObject : IDisposable {
+		public void Dispose() {
+		}
+
 		public void Call(string methodName, params object[] args) {
 			AndroidApp.call(methodName, args);
 		}

@@ -241,9 +241,11 @@ public class PanelShare : MonoBehaviour
 		screenShot.ReadPixels(rect, 0, 0);
 		screenShot.Apply();
 		
-		var strTime = System.DateTime.Now.ToString("yyyyMMddhhmmss");
+		var strTime = System.DateTime.Now.ToString("yyyyMMddHHmmss");
 		
 		byte[] bytes = screenShot.EncodeToPNG();
+
+		Destroy(screenShot);
 
 		string filename = dir + "/" + strTime + ".png";
 		

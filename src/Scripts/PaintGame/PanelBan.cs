@@ -17,7 +17,7 @@ public class PanelBan : MonoBehaviour
     public colorPenTye currentPt;
     public GameObject pieceInstantiate;
     public GameObject starInstantiate;
-    private int maxPiece;
+    private int maxPiece = 30;
     public Vector2 touchPoint;
     public Rect r;
     public GameObject p1, p2, p3, p4;

@@ -20,6 +20,7 @@ public class HomeControl : MonoBehaviour {
 	void Update () {
 		deltaTime+=Time.deltaTime;
 		if(deltaTime>=0.05f){
+			deltaTime=0;
 			alpha1+=value;
 			bg1.GetComponent<tk2dSprite>().color = new Color(1,1,1,alpha1);
 			alpha2-=value;

@@ -19,8 +19,9 @@ public class InteractionControl {
 	}
 
 	private void call(string method, params object[] args){
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		jo.Call(method, args);
+		using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using(AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity")){
+			jo.Call(method, args);
+		}
 	}
 }
